@@ -1,0 +1,1011 @@
+using System;
+using System.Collections.Generic;
+
+using System.Windows.Forms;
+using GTA;
+using GTA.Native;
+
+public class Bomb:Script                                                        
+{
+    private GTA.Object bomb;														
+    private GTA.Object mine;
+    private int holding = 0;
+    private int mines = 0;
+    private SettingsFile Ini; 
+    private String stat = "White";
+    private Boolean armed = false;
+
+    private List<GTA.Object> blist = new List<GTA.Object>();
+    private List<GTA.Object> blistb = new List<GTA.Object>();
+    private List<GTA.Object> blistc = new List<GTA.Object>();
+    private List<GTA.Object> mlist = new List<GTA.Object>();
+
+    private AnimationSet anims = new AnimationSet("misseddie1");
+    private AnimationSet animss = new AnimationSet("cellphone");
+    private AnimationFlags animflags = (AnimationFlags.Unknown12 | AnimationFlags.Unknown11 | AnimationFlags.Unknown09);
+
+    private Keys min, remote, ex, bx, arm, group;
+
+    public Bomb() 
+    {
+        // The six lookups below discard their results. Only the values read in the key handler are
+        // used.
+        Ini = SettingsFile.Open(Game.InstallFolder + "\\scripts\\ralrovia.ini");
+        Ini.Load();
+        Ini.GetValueKey("Mine", "Bombs", Keys.D0);
+        Ini.GetValueKey("Remote", "Bombs", Keys.OemMinus);
+        Ini.GetValueKey("Explode", "Bombs", Keys.Oemplus);
+        Ini.GetValueKey("Big Explosion", "Bombs", Keys.F12);
+        Ini.GetValueKey("Arm", "Bombs", Keys.OemQuotes);
+        Ini.GetValueKey("Group", "Bombs", Keys.F11);
+
+        // T shows the current group for 5000 ms.
+        BindKey(Keys.T, Display);
+        stat = "White";
+        KeyDown += new GTA.KeyEventHandler(AnimationExample_KeyDown);     //Input handling done here                                                         
+        // The mine tick runs every 150 ms, so armed mines are checked about 6.7 times a second.
+        Interval = 150;
+        Tick += new EventHandler(Mine_Explode);	
+    }
+
+    void Display()
+    {
+        Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+    }
+
+
+    /// <summary>
+    /// Cycles the active group White → Purple → Orange → White. Any other value of stat is left
+    /// unchanged and nothing is printed.
+    /// </summary>
+    private void GROUP()
+    {
+        // Each colour maps to one list: White to blist, Purple to blistb, Orange to blistc.
+        if (stat == "Orange")
+        {
+            stat = "White";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+        }
+        else if (stat == "Purple")
+        {
+            stat = "Orange";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+        }
+        else if (stat == "White")
+        {
+            stat = "Purple";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+        }
+    }
+
+
+           	/////////////////Start//////////////////
+
+//////////////////////////////////////////// Main Section ////////////////////////////////////////
+
+    private void AnimationExample_KeyDown(object sender, GTA.KeyEventArgs e)                //Buttontriggered events
+    	{
+            // Keys are looked up in the loaded settings on every key press. Any key missing from
+            // the file falls back to the default shown here.
+            min = Ini.GetValueKey("Mine", "Bombs", Keys.D0);
+            remote = Ini.GetValueKey("Remote", "Bombs", Keys.OemMinus);             //defining keys
+            ex = Ini.GetValueKey("Explode", "Bombs", Keys.Oemplus);
+            bx = Ini.GetValueKey("Big Explosion", "Bombs", Keys.F12);
+            arm = Ini.GetValueKey("Arm", "Bombs", Keys.OemQuotes);
+            group = Ini.GetValueKey("Group", "Bombs", Keys.F11);
+
+            // The group key is checked before the alive test, so the player can switch groups
+            // while dead.
+            if (e.Key == group)
+            {
+                GROUP();
+            }
+
+            // Every other action needs a living player.
+            if (Player.Character.isAlive == true)
+            {
+                if (e.Key == remote)
+                {
+                    // holding is 1 only while a bomb is attached to the hand. The same key picks a
+                    // bomb up and drops it.
+                    if (holding == 0)
+                    {
+                        Bomb_Hold();
+                    }
+                    else if (holding == 1)
+                    {
+                        Bomb_Drop();
+                    }
+                }
+
+                if (e.Key == ex)
+                {
+                    // Detonating is blocked while a bomb is in hand, so the held bomb never goes
+                    // off.
+                    if (holding == 0)
+                    {
+                        Bomb_Explode();
+                    }
+                }
+
+                if (e.Key == bx)
+                {
+                    if (holding == 0)
+                    {
+                        Mega_Bomb_Explode();
+                    }
+                }
+                if (e.Key == min)
+                {
+                    // mines works the same way as holding: 0 means a new mine is spawned and 1
+                    // means the held one is laid.
+                    if (mines == 0)
+                    {
+                        Mine_Hold();
+                    }
+                    else if (mines == 1)
+                    {
+                        Mine_Drop();
+                    }
+                }
+
+                if (e.Key == arm)
+                {
+                    // The arm key toggles the flag. Mine_Explode only sets off mines while the
+                    // flag is true.
+                    armed = !armed;
+                    if (armed == true)
+                    {
+                        Game.DisplayText("Mines Armed");
+                    }
+                    else
+                    {
+                        Game.DisplayText("Mines Disarmed");
+                    }
+                }
+            }
+    	}
+
+
+//////////////////////////////////////////// Remote Bomb Section ////////////////////////////////////////
+
+    private void Bomb_Hold()
+    {
+        // Spawns the bomb within 10 m of the player, then moves it straight to the left hand. If
+        // creation fails, holding stays 0 and the next press tries again.
+        bomb = World.CreateObject("EC_BOMB", Player.Character.Position.Around(10f));
+        if (Exists((GTA.Object)bomb))
+        {
+            bomb.AttachToPed(Player.Character, Bone.PH_L_Hand, new Vector3(.25f, .05f, 0f), new Vector3(89.5f, 89.5f, 0f));
+            // Set only after the attach, so Bomb_Drop is never reached without a bomb object.
+            holding = 1;
+        }
+    }
+
+
+    /// <summary>
+    /// Sets off every charge in the active group only, one charge at a time. Each charge takes
+    /// about 1600 ms of waits (100+100, six waits of 50, 100, nine waits of 100, and a final 100),
+    /// plus 400 ms for the phone animation. Three charges therefore take about 400 + 3 × 1600 =
+    /// 5200 ms.
+    /// </summary>
+    private void Mega_Bomb_Explode()                       //Boom! Boom!
+    {
+        if (stat == "White")
+        {
+        Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+        Wait(200);
+        Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+        Wait(200);
+
+//Start//
+        for (int idx = blist.Count - 1; idx > -1; idx--)
+        {
+            if (Exists((GTA.Object)blist[idx]))
+            {
+                // GetOffsetPosition works in the object's own frame. Zeroing the rotation and
+                // freezing the charge keeps the offset grid upright and in place while the waits
+                // run.
+                blist[idx].Rotation = new Vector3(0f, 0f, 0f);
+                blist[idx].FreezePosition = true;
+                blist[idx].Rotation = new Vector3(0f, 0f, 0f);
+                // A charge stuck to a vehicle is detached first. The explosions then use the
+                // frozen charge's own position, not the vehicle's.
+                if (blist[idx].isAttachedSomewhere)
+                {
+                    blist[idx].Detach();													//explode if car
+                }
+
+                Game.DisplayText("BOOOOM!");
+                Script.Wait(100);
+                // The first flame is followed 100 ms later by the rocket rings.
+                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].Position, ExplosionType.Rocket, 100f);
+                // Rings of rocket blasts grow 5 m at a time, from 5 m out to 30 m, in the object's
+                // x–z plane, with 50 ms between rings.
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                Script.Wait(50);
+                //0 to 50
+                Script.Wait(100);
+                // After the rings, a column of blasts climbs from 5 m to 50 m above the charge,
+                // 100 ms per step.
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                Script.Wait(100);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+                // Delete is called here and again inside RemoveCarFromList. The helper also
+                // removes the entry from the list.
+                blist[idx].NoLongerNeeded();
+                blist[idx].Delete();
+                RemoveCarFromList(ref blist, idx);
+            }
+        }
+        }
+//End//
+//////////////////////////////////////////// Purple ///////////////////////////////////////////////
+        if (stat == "Purple")
+        {
+            // Same sequence as White, but on blistb.
+            Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+            Wait(200);
+            Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+            Wait(200);
+
+//Start//
+            for (int idx = blistb.Count - 1; idx > -1; idx--)
+            {
+                if (Exists((GTA.Object)blistb[idx]))
+                {
+                    blistb[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    blistb[idx].FreezePosition = true;
+                    blistb[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    if (blistb[idx].isAttachedSomewhere)
+                    {
+                        blistb[idx].Detach();													//explode if car
+                    }
+
+                    Game.DisplayText("BOOOOM!");
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].Position, ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    //0 to 50
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    Script.Wait(100);
+                    blistb[idx].NoLongerNeeded();
+                    blistb[idx].Delete();
+                    RemoveCarFromListb(ref blistb, idx);
+                }
+            }
+        }
+//End//
+//////////////////////////////////////////// Orange ////////////////////////////////////////////////
+        if (stat == "Orange")
+        {
+            // Same sequence as White, but on blistc.
+            Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+            Wait(200);
+            Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+            Wait(200);
+
+//Start//
+            for (int idx = blistc.Count - 1; idx > -1; idx--)
+            {
+                if (Exists((GTA.Object)blistc[idx]))
+                {
+                    blistc[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    blistc[idx].FreezePosition = true;
+                    blistc[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    if (blistc[idx].isAttachedSomewhere)
+                    {
+                        blistc[idx].Detach();													//explode if car
+                    }
+
+                    Game.DisplayText("BOOOOM!");
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].Position, ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(50);
+                    //0 to 50
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                    Script.Wait(100);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    Script.Wait(100);
+                    blistc[idx].NoLongerNeeded();
+                    blistc[idx].Delete();
+                    RemoveCarFromListc(ref blistc, idx);
+                }
+            }
+        }
+//End///
+    }
+
+    /// <summary>
+    /// Smaller detonation of the active group. It waits 500 ms, then about 200 ms per charge (two
+    /// waits of 100). Two charges take about 500 + 2 × 200 = 900 ms.
+    /// </summary>
+    private void Bomb_Explode()
+    {
+        if (stat == "White")
+        {
+        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Wait(500);
+
+        // Backwards because each charge is removed at idx after it goes off.
+        for (int idx = blist.Count - 1; idx > -1; idx--)
+        {
+            if (Exists((GTA.Object)blist[idx]))
+            {
+                // Freezing keeps the charge in place between the first flame and the rocket
+                // blasts, so all blasts centre on one spot.
+                blist[idx].FreezePosition = true;
+                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                World.AddExplosion(blist[idx].Position, ExplosionType.Rocket, 100f);
+                // One set of blasts at 5 m and 10 m offsets, with no waits between them.
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+
+                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                blist[idx].NoLongerNeeded();
+                blist[idx].Delete();
+                RemoveCarFromList(ref blist, idx);
+            }
+        }
+        }
+
+        if (stat == "Purple")
+        {
+
+        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Wait(500);
+
+        // Same as the White branch, on blistb.
+        for (int idx = blistb.Count - 1; idx > -1; idx--)
+        {
+            if (Exists((GTA.Object)blistb[idx]))
+            {
+                blistb[idx].FreezePosition = true;
+                World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                World.AddExplosion(blistb[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+
+                World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                blistb[idx].NoLongerNeeded();
+                blistb[idx].Delete();
+                RemoveCarFromListb(ref blistb, idx);
+            }
+        }
+        }
+
+        if (stat == "Orange")
+        {
+
+        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Wait(500);
+
+        // Same as the White branch, on blistc.
+        for (int idx = blistc.Count - 1; idx > -1; idx--)
+        {
+            if (Exists((GTA.Object)blistc[idx]))
+            {
+                blistc[idx].FreezePosition = true;
+                World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                World.AddExplosion(blistc[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+
+                World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                Script.Wait(100);
+
+                blistc[idx].NoLongerNeeded();
+                blistc[idx].Delete();
+                RemoveCarFromListc(ref blistc, idx);
+            }
+        }
+        }
+    }
+
+
+    /// <summary>
+    /// Lays the held bomb and files it under the group active at this moment. Changing the group
+    /// later does not move it.
+    /// </summary>
+    private void Bomb_Drop()
+    {
+        if (Exists((GTA.Object)bomb))
+        {
+            Player.Character.Animation.Play(anims, "throw_object", 8f, animflags);
+            // The 1000 ms wait lets the throw animation play before the bomb leaves the hand.
+            Wait(1000);
+
+            bomb.Detach();
+            // Reset before the group check, so the hand counts as empty even if stat matches no
+            // group.
+            holding = 0;
+
+            // Each group gets a map blip in its own colour. Orange charges use a green blip.
+            if (stat == "White")
+            {
+                blist.Add(bomb);
+                Blip test = Blip.AddBlip(bomb);
+                test.Color = BlipColor.White;
+            }
+            else if (stat == "Purple")
+            {
+                blistb.Add(bomb);
+                Blip testb = Blip.AddBlip(bomb);
+                testb.Color = BlipColor.Purple;
+            }
+            else if (stat == "Orange")
+            {
+                blistc.Add(bomb);
+                Blip testc = Blip.AddBlip(bomb);
+                testc.Color = BlipColor.Green;
+            }
+
+            // The radius search is followed by an exact distance check under 3 m. The player's
+            // current vehicle is skipped, so a bomb dropped from inside a car does not stick to
+            // it.
+            Vehicle[] nearbyVehicles = World.GetVehicles(bomb.Position, 3f);
+            foreach (Vehicle v in nearbyVehicles) 
+            {
+                if (v != Player.Character.CurrentVehicle) 
+                {
+                    if (v.Position.DistanceTo(bomb.Position) < 3f)
+                    {
+                        // If several vehicles qualify, the bomb is attached to each in turn and
+                        // ends up on the last one in the array.
+                        bomb.AttachToVehicle(v, new Vector3(0f, 0f, 0.9f), new Vector3(89.5f, 0f, 0f));
+                    }
+                }
+            }
+        }
+    }
+
+    //////////////////////////////////////////// Mine Section ////////////////////////////////////////
+
+    private void Mine_Hold()
+    {
+        // Spawns the mine within 10 m, adds it to mlist straight away, then moves it to the left
+        // hand if it exists. If creation fails, mines stays 0.
+        mine = World.CreateObject("CJ_CASE_2", Player.Character.Position.Around(10f));
+        mlist.Add(mine);
+        if (Exists((GTA.Object)mine))
+        {
+            mine.AttachToPed(Player.Character, Bone.PH_L_Hand, new Vector3(.25f, .02f, -.16f), new Vector3(0f, 0f, 0f));
+            mines = 1;
+        }
+    }
+
+    /// <summary>
+    /// Tick handler. Only armed mines that are not held are tested. A mine that goes off is removed
+    /// from mlist.
+    /// </summary>
+    private void Mine_Explode(object sender, EventArgs e)
+    {
+        Boolean trigger = false;
+        // The mine being held is already in mlist (it is added in Mine_Hold), so while one is held
+        // no mine is checked at all. This keeps the mine in the player's hand from going off on
+        // the player.
+        if (mines == 0)
+        {
+            // Walk mlist backwards because a mine that goes off is removed at index i, and a
+            // forward walk would skip the next entry.
+            for (int i = mlist.Count - 1; i > -1; i--)
+            {
+                // Mine_Hold adds a mine before checking that it exists, so mlist can hold objects
+                // that are gone. Those entries are skipped here.
+                if (Exists((GTA.Object)mlist[i]) == true)
+                {
+                    if (armed == true)
+                    {
+                        // Fire on the mine itself sets it off, whatever is nearby.
+                        if (mlist[i].isOnFire == true)
+                        {
+                            trigger = true;
+                        }
+                        // The 3 m search is only a coarse filter. A vehicle's centre must be under
+                        // 2 m from the mine to set it off.
+                        Vehicle[] nearbyVehicle = World.GetVehicles(mlist[i].Position, 3f);
+                        foreach (Vehicle c in nearbyVehicle)
+                        {
+                            Vector3 cord = c.Position;
+                            if (cord.DistanceTo(mlist[i].Position) < 2f)
+                            {
+                                trigger = true;
+                            }
+                        }
+                        Ped[] nearbyPeds = World.GetPeds(mlist[i].Position, 3f);
+                        foreach (Ped p in nearbyPeds)
+                        {
+                            // People need to be closer than vehicles, under 1.5 m from the mine.
+                            if (p.Position.DistanceTo(mlist[i].Position) < 1.5)
+                            {
+                                trigger = true;
+                            }
+                        }
+                        if (trigger == true)
+                        {
+
+                            World.AddExplosion(mlist[i].Position, ExplosionType.Rocket, 100f);
+                            World.AddExplosion(mlist[i].Position, ExplosionType.MolotovFlame, 100f);
+                            mlist[i].NoLongerNeeded();
+                            mlist[i].Delete();
+                            // Removing at i is safe because the loop runs from the end of the
+                            // list.
+                            RemoveCarFromListmine(ref mlist, i);
+                            // Clear the flag so the next mine in the loop is judged only on its
+                            // own surroundings.
+                            trigger = false;
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Lays the held mine with an orange blip. Resetting mines to 0 turns the tick checks back on.
+    /// </summary>
+    private void Mine_Drop()
+    {
+        if (Exists((GTA.Object)mine))
+        {
+            mine.Detach();
+            Blip test = Blip.AddBlip(mine);
+            test.Color = BlipColor.Orange;
+            mines = 0;
+            // The 500 ms pause runs after mines is cleared, so laid mines are already being
+            // checked during it.
+            Wait(500);
+        }
+    }
+
+    /// <summary>
+    /// Removes one entry by index. A null list or an index out of range does nothing. The ref
+    /// parameter hides the field of the same name.
+    /// </summary>
+    private void RemoveCarFromList(ref List<GTA.Object> blist, int index)
+    {
+        // This guard lets callers pass an index that may already be out of range.
+        if (blist != null && index >= 0 && index < blist.Count)
+        {
+            if (Exists((GTA.Object)blist[index]))
+            {
+                blist[index].NoLongerNeeded();
+            }
+
+            // Delete runs whether or not the object still exists. Only NoLongerNeeded depends on
+            // the Exists check.
+            blist[index].Delete();
+            blist.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// Same as RemoveCarFromList, for blistb.
+    /// </summary>
+    private void RemoveCarFromListb(ref List<GTA.Object> blistb, int index)
+    {
+        if (blistb != null && index >= 0 && index < blistb.Count)
+        {
+            if (Exists((GTA.Object)blistb[index]))
+            {
+                blistb[index].NoLongerNeeded();
+            }
+
+            blistb[index].Delete();
+            blistb.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// Same as RemoveCarFromList, for blistc.
+    /// </summary>
+    private void RemoveCarFromListc(ref List<GTA.Object> blistc, int index)
+    {
+        if (blistc != null && index >= 0 && index < blistc.Count)
+        {
+            if (Exists((GTA.Object)blistc[index]))
+            {
+                blistc[index].NoLongerNeeded();
+            }
+
+            blistc[index].Delete();
+            blistc.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// Same as RemoveCarFromList, for mlist. It is called from the mine tick.
+    /// </summary>
+    private void RemoveCarFromListmine(ref List<GTA.Object> mlist, int index)
+    {
+        if (mlist != null && index >= 0 && index < mlist.Count)
+        {
+            if (Exists((GTA.Object)mlist[index]))
+            {
+                mlist[index].NoLongerNeeded();
+            }
+
+            mlist[index].Delete();
+            mlist.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// Same pattern for a mine list passed by the caller.
+    /// </summary>
+    private void RemoveCarFromListmineb(ref List<GTA.Object> mlistb, int index)
+    {
+        if (mlistb != null && index >= 0 && index < mlistb.Count)
+        {
+            if (Exists((GTA.Object)mlistb[index]))
+            {
+                mlistb[index].NoLongerNeeded();
+            }
+
+            mlistb[index].Delete();
+            mlistb.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// Same pattern for a mine list passed by the caller.
+    /// </summary>
+    private void RemoveCarFromListminec(ref List<GTA.Object> mlistc, int index)
+    {
+        if (mlistc != null && index >= 0 && index < mlistc.Count)
+        {
+            if (Exists((GTA.Object)mlistc[index]))
+            {
+                mlistc[index].NoLongerNeeded();
+            }
+
+            mlistc[index].Delete();
+            mlistc.RemoveAt(index);
+        }
+    }
+}
