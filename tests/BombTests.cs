@@ -48,6 +48,15 @@ public class BombTests : IDisposable
         return Press(keys);
     }
 
+    // EC_BOMB#2 is planted White at the origin, EC_BOMB#3 Purple 100 m away; then White is active
+    // again and the key is pressed.
+    private string DetonateWhiteBesideAPurpleBomb(Keys key)
+    {
+        Press(Keys.OemMinus, Keys.OemMinus);
+        GoTo(100f, 0f, Keys.F11, Keys.OemMinus, Keys.OemMinus);
+        return Press(Keys.F11, Keys.F11, key);
+    }
+
     [Fact]
     public void KeysComeFromRalroviaIniAndMissingOnesFallBack()
     {
@@ -113,9 +122,7 @@ public class BombTests : IDisposable
     [Fact]
     public void DetonateSetsOffOnlyTheActiveGroupAndRemovesIt()
     {
-        Press(Keys.OemMinus, Keys.OemMinus);
-        GoTo(100f, 0f, Keys.F11, Keys.OemMinus, Keys.OemMinus);
-        string boom = Press(Keys.F11, Keys.F11, Keys.Oemplus);
+        string boom = DetonateWhiteBesideAPurpleBomb(Keys.Oemplus);
         Assert.Contains("plays animation cellphone/cellphone_in", boom);
         Assert.Contains("explosion MolotovFlame at (0, 0, 0)", boom);
         Assert.Contains("explosion Rocket at (0, 0, 0)", boom);
@@ -129,9 +136,7 @@ public class BombTests : IDisposable
     [Fact]
     public void BigDetonationSetsOffOnlyTheActiveGroup()
     {
-        Press(Keys.OemMinus, Keys.OemMinus);
-        GoTo(100f, 0f, Keys.F11, Keys.OemMinus, Keys.OemMinus);
-        string boom = Press(Keys.F11, Keys.F11, Keys.F12);
+        string boom = DetonateWhiteBesideAPurpleBomb(Keys.F12);
         Assert.Contains("plays animation cellphone/cellphone_out", boom);
         Assert.Contains("text: BOOOOM!", boom);
         Assert.Contains("explosion Rocket at (-30, 0, 30)", boom);
