@@ -298,7 +298,7 @@ public class Bomb:Script
                 World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
                 World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                 World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                 World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
                 World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
@@ -437,7 +437,7 @@ public class Bomb:Script
                     World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
@@ -572,7 +572,7 @@ public class Bomb:Script
                     World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -20f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
                     World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
