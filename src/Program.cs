@@ -174,7 +174,7 @@ public class Bomb:Script
         // Spawns the bomb within 10 m of the player, then moves it straight to the left hand. If
         // creation fails, holding stays 0 and the next press tries again.
         bomb = World.CreateObject("EC_BOMB", Player.Character.Position.Around(10f));
-        if (Exists((GTA.Object)bomb))
+        if (Exists(bomb))
         {
             bomb.AttachToPed(Player.Character, Bone.PH_L_Hand, new Vector3(.25f, .05f, 0f), new Vector3(89.5f, 89.5f, 0f));
             // Set only after the attach, so Bomb_Drop is never reached without a bomb object.
@@ -201,7 +201,7 @@ public class Bomb:Script
 //Start//
         for (int idx = blist.Count - 1; idx > -1; idx--)
         {
-            if (Exists((GTA.Object)blist[idx]))
+            if (Exists(blist[idx]))
             {
                 // GetOffsetPosition works in the object's own frame. Zeroing the rotation and
                 // freezing the charge keeps the offset grid upright and in place while the waits
@@ -348,7 +348,7 @@ public class Bomb:Script
 //Start//
             for (int idx = blistb.Count - 1; idx > -1; idx--)
             {
-                if (Exists((GTA.Object)blistb[idx]))
+                if (Exists(blistb[idx]))
                 {
                     blistb[idx].Rotation = new Vector3(0f, 0f, 0f);
                     blistb[idx].FreezePosition = true;
@@ -483,7 +483,7 @@ public class Bomb:Script
 //Start//
             for (int idx = blistc.Count - 1; idx > -1; idx--)
             {
-                if (Exists((GTA.Object)blistc[idx]))
+                if (Exists(blistc[idx]))
                 {
                     blistc[idx].Rotation = new Vector3(0f, 0f, 0f);
                     blistc[idx].FreezePosition = true;
@@ -622,7 +622,7 @@ public class Bomb:Script
         // Backwards because each charge is removed at idx after it goes off.
         for (int idx = blist.Count - 1; idx > -1; idx--)
         {
-            if (Exists((GTA.Object)blist[idx]))
+            if (Exists(blist[idx]))
             {
                 // Freezing keeps the charge in place between the first flame and the rocket
                 // blasts, so all blasts centre on one spot.
@@ -668,7 +668,7 @@ public class Bomb:Script
         // Same as the White branch, on blistb.
         for (int idx = blistb.Count - 1; idx > -1; idx--)
         {
-            if (Exists((GTA.Object)blistb[idx]))
+            if (Exists(blistb[idx]))
             {
                 blistb[idx].FreezePosition = true;
                 World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
@@ -711,7 +711,7 @@ public class Bomb:Script
         // Same as the White branch, on blistc.
         for (int idx = blistc.Count - 1; idx > -1; idx--)
         {
-            if (Exists((GTA.Object)blistc[idx]))
+            if (Exists(blistc[idx]))
             {
                 blistc[idx].FreezePosition = true;
                 World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
@@ -753,7 +753,7 @@ public class Bomb:Script
     /// </summary>
     private void Bomb_Drop()
     {
-        if (Exists((GTA.Object)bomb))
+        if (Exists(bomb))
         {
             Player.Character.Animation.Play(anims, "throw_object", 8f, animflags);
             // The 1000 ms wait lets the throw animation play before the bomb leaves the hand.
@@ -768,20 +768,17 @@ public class Bomb:Script
             if (stat == "White")
             {
                 blist.Add(bomb);
-                Blip test = Blip.AddBlip(bomb);
-                test.Color = BlipColor.White;
+                Blip.AddBlip(bomb).Color = BlipColor.White;
             }
             else if (stat == "Purple")
             {
                 blistb.Add(bomb);
-                Blip testb = Blip.AddBlip(bomb);
-                testb.Color = BlipColor.Purple;
+                Blip.AddBlip(bomb).Color = BlipColor.Purple;
             }
             else if (stat == "Orange")
             {
                 blistc.Add(bomb);
-                Blip testc = Blip.AddBlip(bomb);
-                testc.Color = BlipColor.Green;
+                Blip.AddBlip(bomb).Color = BlipColor.Green;
             }
 
             // The radius search is followed by an exact distance check under 3 m. The player's
@@ -811,7 +808,7 @@ public class Bomb:Script
         // hand if it exists. If creation fails, mines stays 0.
         mine = World.CreateObject("CJ_CASE_2", Player.Character.Position.Around(10f));
         mlist.Add(mine);
-        if (Exists((GTA.Object)mine))
+        if (Exists(mine))
         {
             mine.AttachToPed(Player.Character, Bone.PH_L_Hand, new Vector3(.25f, .02f, -.16f), new Vector3(0f, 0f, 0f));
             mines = 1;
@@ -836,7 +833,7 @@ public class Bomb:Script
             {
                 // Mine_Hold adds a mine before checking that it exists, so mlist can hold objects
                 // that are gone. Those entries are skipped here.
-                if (Exists((GTA.Object)mlist[i]) == true)
+                if (Exists(mlist[i]) == true)
                 {
                     if (armed == true)
                     {
@@ -850,8 +847,7 @@ public class Bomb:Script
                         Vehicle[] nearbyVehicle = World.GetVehicles(mlist[i].Position, 3f);
                         foreach (Vehicle c in nearbyVehicle)
                         {
-                            Vector3 cord = c.Position;
-                            if (cord.DistanceTo(mlist[i].Position) < 2f)
+                            if (c.Position.DistanceTo(mlist[i].Position) < 2f)
                             {
                                 trigger = true;
                             }
@@ -891,11 +887,10 @@ public class Bomb:Script
     /// </summary>
     private void Mine_Drop()
     {
-        if (Exists((GTA.Object)mine))
+        if (Exists(mine))
         {
             mine.Detach();
-            Blip test = Blip.AddBlip(mine);
-            test.Color = BlipColor.Orange;
+            Blip.AddBlip(mine).Color = BlipColor.Orange;
             mines = 0;
             // The 500 ms pause runs after mines is cleared, so laid mines are already being
             // checked during it.
@@ -912,7 +907,7 @@ public class Bomb:Script
         // This guard lets callers pass an index that may already be out of range.
         if (blist != null && index >= 0 && index < blist.Count)
         {
-            if (Exists((GTA.Object)blist[index]))
+            if (Exists(blist[index]))
             {
                 blist[index].NoLongerNeeded();
             }
@@ -931,7 +926,7 @@ public class Bomb:Script
     {
         if (blistb != null && index >= 0 && index < blistb.Count)
         {
-            if (Exists((GTA.Object)blistb[index]))
+            if (Exists(blistb[index]))
             {
                 blistb[index].NoLongerNeeded();
             }
@@ -948,7 +943,7 @@ public class Bomb:Script
     {
         if (blistc != null && index >= 0 && index < blistc.Count)
         {
-            if (Exists((GTA.Object)blistc[index]))
+            if (Exists(blistc[index]))
             {
                 blistc[index].NoLongerNeeded();
             }
@@ -965,7 +960,7 @@ public class Bomb:Script
     {
         if (mlist != null && index >= 0 && index < mlist.Count)
         {
-            if (Exists((GTA.Object)mlist[index]))
+            if (Exists(mlist[index]))
             {
                 mlist[index].NoLongerNeeded();
             }
@@ -982,7 +977,7 @@ public class Bomb:Script
     {
         if (mlistb != null && index >= 0 && index < mlistb.Count)
         {
-            if (Exists((GTA.Object)mlistb[index]))
+            if (Exists(mlistb[index]))
             {
                 mlistb[index].NoLongerNeeded();
             }
@@ -999,7 +994,7 @@ public class Bomb:Script
     {
         if (mlistc != null && index >= 0 && index < mlistc.Count)
         {
-            if (Exists((GTA.Object)mlistc[index]))
+            if (Exists(mlistc[index]))
             {
                 mlistc[index].NoLongerNeeded();
             }
