@@ -24,7 +24,7 @@ public class Bomb:Script
     private AnimationSet animss = new AnimationSet("cellphone");
     private AnimationFlags animflags = (AnimationFlags.Unknown12 | AnimationFlags.Unknown11 | AnimationFlags.Unknown09);
 
-    private Keys min, remote, ex, bx, arm, group;
+    private Keys mineKey, remoteKey, explodeKey, bigExplosionKey, armKey, groupKey;
 
     public Bomb() 
     {
@@ -42,7 +42,7 @@ public class Bomb:Script
         // T shows the current group for 5000 ms.
         BindKey(Keys.T, Display);
         stat = "White";
-        KeyDown += new GTA.KeyEventHandler(AnimationExample_KeyDown);     //Input handling done here                                                         
+        KeyDown += new GTA.KeyEventHandler(Bomb_KeyDown);     //Input handling done here                                                         
         // The mine tick runs every 150 ms, so armed mines are checked about 6.7 times a second.
         Interval = 150;
         Tick += new EventHandler(Mine_Explode);	
@@ -83,20 +83,20 @@ public class Bomb:Script
 
 //////////////////////////////////////////// Main Section ////////////////////////////////////////
 
-    private void AnimationExample_KeyDown(object sender, GTA.KeyEventArgs e)                //Buttontriggered events
+    private void Bomb_KeyDown(object sender, GTA.KeyEventArgs e)                //Buttontriggered events
     	{
             // Keys are looked up in the loaded settings on every key press. Any key missing from
             // the file falls back to the default shown here.
-            min = Ini.GetValueKey("Mine", "Bombs", Keys.D0);
-            remote = Ini.GetValueKey("Remote", "Bombs", Keys.OemMinus);             //defining keys
-            ex = Ini.GetValueKey("Explode", "Bombs", Keys.Oemplus);
-            bx = Ini.GetValueKey("Big Explosion", "Bombs", Keys.F12);
-            arm = Ini.GetValueKey("Arm", "Bombs", Keys.OemQuotes);
-            group = Ini.GetValueKey("Group", "Bombs", Keys.F11);
+            mineKey = Ini.GetValueKey("Mine", "Bombs", Keys.D0);
+            remoteKey = Ini.GetValueKey("Remote", "Bombs", Keys.OemMinus);             //defining keys
+            explodeKey = Ini.GetValueKey("Explode", "Bombs", Keys.Oemplus);
+            bigExplosionKey = Ini.GetValueKey("Big Explosion", "Bombs", Keys.F12);
+            armKey = Ini.GetValueKey("Arm", "Bombs", Keys.OemQuotes);
+            groupKey = Ini.GetValueKey("Group", "Bombs", Keys.F11);
 
             // The group key is checked before the alive test, so the player can switch groups
             // while dead.
-            if (e.Key == group)
+            if (e.Key == groupKey)
             {
                 GROUP();
             }
@@ -104,7 +104,7 @@ public class Bomb:Script
             // Every other action needs a living player.
             if (Player.Character.isAlive == true)
             {
-                if (e.Key == remote)
+                if (e.Key == remoteKey)
                 {
                     // holding is 1 only while a bomb is attached to the hand. The same key picks a
                     // bomb up and drops it.
@@ -118,7 +118,7 @@ public class Bomb:Script
                     }
                 }
 
-                if (e.Key == ex)
+                if (e.Key == explodeKey)
                 {
                     // Detonating is blocked while a bomb is in hand, so the held bomb never goes
                     // off.
@@ -128,14 +128,14 @@ public class Bomb:Script
                     }
                 }
 
-                if (e.Key == bx)
+                if (e.Key == bigExplosionKey)
                 {
                     if (holding == 0)
                     {
                         Mega_Bomb_Explode();
                     }
                 }
-                if (e.Key == min)
+                if (e.Key == mineKey)
                 {
                     // mines works the same way as holding: 0 means a new mine is spawned and 1
                     // means the held one is laid.
@@ -149,7 +149,7 @@ public class Bomb:Script
                     }
                 }
 
-                if (e.Key == arm)
+                if (e.Key == armKey)
                 {
                     // The arm key toggles the flag. Mine_Explode only sets off mines while the
                     // flag is true.
