@@ -12,12 +12,12 @@ public class Bomb:Script
     private int holding = 0;
     private int mines = 0;
     private SettingsFile Ini; 
-    private String stat = "White";
+    private String activeGroup = "White";
     private Boolean armed = false;
 
-    private List<GTA.Object> blist = new List<GTA.Object>();
-    private List<GTA.Object> blistb = new List<GTA.Object>();
-    private List<GTA.Object> blistc = new List<GTA.Object>();
+    private List<GTA.Object> whiteBombs = new List<GTA.Object>();
+    private List<GTA.Object> purpleBombs = new List<GTA.Object>();
+    private List<GTA.Object> orangeBombs = new List<GTA.Object>();
     private List<GTA.Object> mlist = new List<GTA.Object>();
 
     private AnimationSet anims = new AnimationSet("misseddie1");
@@ -41,7 +41,7 @@ public class Bomb:Script
 
         // T shows the current group for 5000 ms.
         BindKey(Keys.T, Display);
-        stat = "White";
+        activeGroup = "White";
         KeyDown += new GTA.KeyEventHandler(Bomb_KeyDown);     //Input handling done here                                                         
         // The mine tick runs every 150 ms, so armed mines are checked about 6.7 times a second.
         Interval = 150;
@@ -50,31 +50,31 @@ public class Bomb:Script
 
     void Display()
     {
-        Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+        Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + activeGroup, 5000, 1);
     }
 
 
     /// <summary>
-    /// Cycles the active group White → Purple → Orange → White. Any other value of stat is left
-    /// unchanged and nothing is printed.
+    /// Cycles the active group White → Purple → Orange → White. Any other value of activeGroup is
+    /// left unchanged and nothing is printed.
     /// </summary>
-    private void GROUP()
+    private void Next_Group()
     {
-        // Each colour maps to one list: White to blist, Purple to blistb, Orange to blistc.
-        if (stat == "Orange")
+        // Each colour has its own list of planted bombs: whiteBombs, purpleBombs and orangeBombs.
+        if (activeGroup == "Orange")
         {
-            stat = "White";
-            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+            activeGroup = "White";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + activeGroup, 5000, 1);
         }
-        else if (stat == "Purple")
+        else if (activeGroup == "Purple")
         {
-            stat = "Orange";
-            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+            activeGroup = "Orange";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + activeGroup, 5000, 1);
         }
-        else if (stat == "White")
+        else if (activeGroup == "White")
         {
-            stat = "Purple";
-            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + stat, 5000, 1);
+            activeGroup = "Purple";
+            Function.Call("PRINT_STRING_WITH_LITERAL_STRING_NOW", "STRING", "Bomb Group " + activeGroup, 5000, 1);
         }
     }
 
@@ -98,7 +98,7 @@ public class Bomb:Script
             // while dead.
             if (e.Key == groupKey)
             {
-                GROUP();
+                Next_Group();
             }
 
             // Every other action needs a living player.
@@ -191,7 +191,7 @@ public class Bomb:Script
     /// </summary>
     private void Mega_Bomb_Explode()                       //Boom! Boom!
     {
-        if (stat == "White")
+        if (activeGroup == "White")
         {
         Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
         Wait(200);
@@ -199,409 +199,409 @@ public class Bomb:Script
         Wait(200);
 
 //Start//
-        for (int idx = blist.Count - 1; idx > -1; idx--)
+        for (int idx = whiteBombs.Count - 1; idx > -1; idx--)
         {
-            if (Exists(blist[idx]))
+            if (Exists(whiteBombs[idx]))
             {
                 // GetOffsetPosition works in the object's own frame. Zeroing the rotation and
                 // freezing the charge keeps the offset grid upright and in place while the waits
                 // run.
-                blist[idx].Rotation = new Vector3(0f, 0f, 0f);
-                blist[idx].FreezePosition = true;
-                blist[idx].Rotation = new Vector3(0f, 0f, 0f);
+                whiteBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
+                whiteBombs[idx].FreezePosition = true;
+                whiteBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
                 // A charge stuck to a vehicle is detached first. The explosions then use the
                 // frozen charge's own position, not the vehicle's.
-                if (blist[idx].isAttachedSomewhere)
+                if (whiteBombs[idx].isAttachedSomewhere)
                 {
-                    blist[idx].Detach();													//explode if car
+                    whiteBombs[idx].Detach();													//explode if car
                 }
 
                 Game.DisplayText("BOOOOM!");
                 Script.Wait(100);
                 // The first flame is followed 100 ms later by the rocket rings.
-                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.Rocket, 100f);
                 // Rings of rocket blasts grow 5 m at a time, from 5 m out to 30 m, in the object's
                 // x–z plane, with 50 ms between rings.
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                 Script.Wait(50);
                 //0 to 50
                 Script.Wait(100);
                 // After the rings, a column of blasts climbs from 5 m to 50 m above the charge,
                 // 100 ms per step.
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
                 Script.Wait(100);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
-                // Delete is called here and again inside RemoveCarFromList. The helper also
+                // Delete is called here and again inside RemoveWhiteBomb. The helper also
                 // removes the entry from the list.
-                blist[idx].NoLongerNeeded();
-                blist[idx].Delete();
-                RemoveCarFromList(ref blist, idx);
+                whiteBombs[idx].NoLongerNeeded();
+                whiteBombs[idx].Delete();
+                RemoveWhiteBomb(ref whiteBombs, idx);
             }
         }
         }
 //End//
 //////////////////////////////////////////// Purple ///////////////////////////////////////////////
-        if (stat == "Purple")
+        if (activeGroup == "Purple")
         {
-            // Same sequence as White, but on blistb.
+            // Same sequence as White, but on purpleBombs.
             Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
             Wait(200);
             Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
             Wait(200);
 
 //Start//
-            for (int idx = blistb.Count - 1; idx > -1; idx--)
+            for (int idx = purpleBombs.Count - 1; idx > -1; idx--)
             {
-                if (Exists(blistb[idx]))
+                if (Exists(purpleBombs[idx]))
                 {
-                    blistb[idx].Rotation = new Vector3(0f, 0f, 0f);
-                    blistb[idx].FreezePosition = true;
-                    blistb[idx].Rotation = new Vector3(0f, 0f, 0f);
-                    if (blistb[idx].isAttachedSomewhere)
+                    purpleBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    purpleBombs[idx].FreezePosition = true;
+                    purpleBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    if (purpleBombs[idx].isAttachedSomewhere)
                     {
-                        blistb[idx].Detach();													//explode if car
+                        purpleBombs[idx].Detach();													//explode if car
                     }
 
                     Game.DisplayText("BOOOOM!");
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    World.AddExplosion(purpleBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].Position, ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].Position, ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
                     //0 to 50
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(purpleBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                     Script.Wait(100);
-                    blistb[idx].NoLongerNeeded();
-                    blistb[idx].Delete();
-                    RemoveCarFromListb(ref blistb, idx);
+                    purpleBombs[idx].NoLongerNeeded();
+                    purpleBombs[idx].Delete();
+                    RemovePurpleBomb(ref purpleBombs, idx);
                 }
             }
         }
 //End//
 //////////////////////////////////////////// Orange ////////////////////////////////////////////////
-        if (stat == "Orange")
+        if (activeGroup == "Orange")
         {
-            // Same sequence as White, but on blistc.
+            // Same sequence as White, but on orangeBombs.
             Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
             Wait(200);
             Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
             Wait(200);
 
 //Start//
-            for (int idx = blistc.Count - 1; idx > -1; idx--)
+            for (int idx = orangeBombs.Count - 1; idx > -1; idx--)
             {
-                if (Exists(blistc[idx]))
+                if (Exists(orangeBombs[idx]))
                 {
-                    blistc[idx].Rotation = new Vector3(0f, 0f, 0f);
-                    blistc[idx].FreezePosition = true;
-                    blistc[idx].Rotation = new Vector3(0f, 0f, 0f);
-                    if (blistc[idx].isAttachedSomewhere)
+                    orangeBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    orangeBombs[idx].FreezePosition = true;
+                    orangeBombs[idx].Rotation = new Vector3(0f, 0f, 0f);
+                    if (orangeBombs[idx].isAttachedSomewhere)
                     {
-                        blistc[idx].Detach();													//explode if car
+                        orangeBombs[idx].Detach();													//explode if car
                     }
 
                     Game.DisplayText("BOOOOM!");
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    World.AddExplosion(orangeBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].Position, ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].Position, ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-15f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, -15f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(15f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-15f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(15f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-25f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-25f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(25f, -0f, -25f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-20f, -0f, -30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(20f, -0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-30f, -0f, -20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(30f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(50);
                     //0 to 50
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 15f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 20f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 25f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 30f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 35f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 40f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 45f)), ExplosionType.Rocket, 100f);
                     Script.Wait(100);
-                    World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
-                    World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                    World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 50f)), ExplosionType.Rocket, 100f);
+                    World.AddExplosion(orangeBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                     Script.Wait(100);
-                    blistc[idx].NoLongerNeeded();
-                    blistc[idx].Delete();
-                    RemoveCarFromListc(ref blistc, idx);
+                    orangeBombs[idx].NoLongerNeeded();
+                    orangeBombs[idx].Delete();
+                    RemoveOrangeBomb(ref orangeBombs, idx);
                 }
             }
         }
@@ -614,133 +614,133 @@ public class Bomb:Script
     /// </summary>
     private void Bomb_Explode()
     {
-        if (stat == "White")
+        if (activeGroup == "White")
         {
         Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
         Wait(500);
 
         // Backwards because each charge is removed at idx after it goes off.
-        for (int idx = blist.Count - 1; idx > -1; idx--)
+        for (int idx = whiteBombs.Count - 1; idx > -1; idx--)
         {
-            if (Exists(blist[idx]))
+            if (Exists(whiteBombs[idx]))
             {
                 // Freezing keeps the charge in place between the first flame and the rocket
                 // blasts, so all blasts centre on one spot.
-                blist[idx].FreezePosition = true;
-                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                whiteBombs[idx].FreezePosition = true;
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                World.AddExplosion(blist[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.Rocket, 100f);
                 // One set of blasts at 5 m and 10 m offsets, with no waits between them.
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blist[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(whiteBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
 
-                World.AddExplosion(blist[idx].Position, ExplosionType.MolotovFlame, 100f);
+                World.AddExplosion(whiteBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                blist[idx].NoLongerNeeded();
-                blist[idx].Delete();
-                RemoveCarFromList(ref blist, idx);
+                whiteBombs[idx].NoLongerNeeded();
+                whiteBombs[idx].Delete();
+                RemoveWhiteBomb(ref whiteBombs, idx);
             }
         }
         }
 
-        if (stat == "Purple")
+        if (activeGroup == "Purple")
         {
 
         Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
         Wait(500);
 
-        // Same as the White branch, on blistb.
-        for (int idx = blistb.Count - 1; idx > -1; idx--)
+        // Same as the White branch, on purpleBombs.
+        for (int idx = purpleBombs.Count - 1; idx > -1; idx--)
         {
-            if (Exists(blistb[idx]))
+            if (Exists(purpleBombs[idx]))
             {
-                blistb[idx].FreezePosition = true;
-                World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                purpleBombs[idx].FreezePosition = true;
+                World.AddExplosion(purpleBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                World.AddExplosion(blistb[idx].Position, ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistb[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(purpleBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
 
-                World.AddExplosion(blistb[idx].Position, ExplosionType.MolotovFlame, 100f);
+                World.AddExplosion(purpleBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                blistb[idx].NoLongerNeeded();
-                blistb[idx].Delete();
-                RemoveCarFromListb(ref blistb, idx);
+                purpleBombs[idx].NoLongerNeeded();
+                purpleBombs[idx].Delete();
+                RemovePurpleBomb(ref purpleBombs, idx);
             }
         }
         }
 
-        if (stat == "Orange")
+        if (activeGroup == "Orange")
         {
 
         Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
         Wait(500);
 
-        // Same as the White branch, on blistc.
-        for (int idx = blistc.Count - 1; idx > -1; idx--)
+        // Same as the White branch, on orangeBombs.
+        for (int idx = orangeBombs.Count - 1; idx > -1; idx--)
         {
-            if (Exists(blistc[idx]))
+            if (Exists(orangeBombs[idx]))
             {
-                blistc[idx].FreezePosition = true;
-                World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                orangeBombs[idx].FreezePosition = true;
+                World.AddExplosion(orangeBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                World.AddExplosion(blistc[idx].Position, ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
-                World.AddExplosion(blistc[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].Position, ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-5f, 0f, 5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(5f, 0f, -5f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 0f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(0f, -0f, -10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(-10f, 0f, 10f)), ExplosionType.Rocket, 100f);
+                World.AddExplosion(orangeBombs[idx].GetOffsetPosition(new Vector3(10f, 0f, -10f)), ExplosionType.Rocket, 100f);
 
-                World.AddExplosion(blistc[idx].Position, ExplosionType.MolotovFlame, 100f);
+                World.AddExplosion(orangeBombs[idx].Position, ExplosionType.MolotovFlame, 100f);
                 Script.Wait(100);
 
-                blistc[idx].NoLongerNeeded();
-                blistc[idx].Delete();
-                RemoveCarFromListc(ref blistc, idx);
+                orangeBombs[idx].NoLongerNeeded();
+                orangeBombs[idx].Delete();
+                RemoveOrangeBomb(ref orangeBombs, idx);
             }
         }
         }
@@ -760,24 +760,24 @@ public class Bomb:Script
             Wait(1000);
 
             bomb.Detach();
-            // Reset before the group check, so the hand counts as empty even if stat matches no
-            // group.
+            // Reset before the group check, so the hand counts as empty even if activeGroup matches
+            // no group.
             holding = 0;
 
             // Each group gets a map blip in its own colour. Orange charges use a green blip.
-            if (stat == "White")
+            if (activeGroup == "White")
             {
-                blist.Add(bomb);
+                whiteBombs.Add(bomb);
                 Blip.AddBlip(bomb).Color = BlipColor.White;
             }
-            else if (stat == "Purple")
+            else if (activeGroup == "Purple")
             {
-                blistb.Add(bomb);
+                purpleBombs.Add(bomb);
                 Blip.AddBlip(bomb).Color = BlipColor.Purple;
             }
-            else if (stat == "Orange")
+            else if (activeGroup == "Orange")
             {
-                blistc.Add(bomb);
+                orangeBombs.Add(bomb);
                 Blip.AddBlip(bomb).Color = BlipColor.Green;
             }
 
@@ -870,7 +870,7 @@ public class Bomb:Script
                             mlist[i].Delete();
                             // Removing at i is safe because the loop runs from the end of the
                             // list.
-                            RemoveCarFromListmine(ref mlist, i);
+                            RemoveMine(ref mlist, i);
                             // Clear the flag so the next mine in the loop is judged only on its
                             // own surroundings.
                             trigger = false;
@@ -902,61 +902,61 @@ public class Bomb:Script
     /// Removes one entry by index. A null list or an index out of range does nothing. The ref
     /// parameter hides the field of the same name.
     /// </summary>
-    private void RemoveCarFromList(ref List<GTA.Object> blist, int index)
+    private void RemoveWhiteBomb(ref List<GTA.Object> whiteBombs, int index)
     {
         // This guard lets callers pass an index that may already be out of range.
-        if (blist != null && index >= 0 && index < blist.Count)
+        if (whiteBombs != null && index >= 0 && index < whiteBombs.Count)
         {
-            if (Exists(blist[index]))
+            if (Exists(whiteBombs[index]))
             {
-                blist[index].NoLongerNeeded();
+                whiteBombs[index].NoLongerNeeded();
             }
 
             // Delete runs whether or not the object still exists. Only NoLongerNeeded depends on
             // the Exists check.
-            blist[index].Delete();
-            blist.RemoveAt(index);
+            whiteBombs[index].Delete();
+            whiteBombs.RemoveAt(index);
         }
     }
 
     /// <summary>
-    /// Same as RemoveCarFromList, for blistb.
+    /// Same as RemoveWhiteBomb, for purpleBombs.
     /// </summary>
-    private void RemoveCarFromListb(ref List<GTA.Object> blistb, int index)
+    private void RemovePurpleBomb(ref List<GTA.Object> purpleBombs, int index)
     {
-        if (blistb != null && index >= 0 && index < blistb.Count)
+        if (purpleBombs != null && index >= 0 && index < purpleBombs.Count)
         {
-            if (Exists(blistb[index]))
+            if (Exists(purpleBombs[index]))
             {
-                blistb[index].NoLongerNeeded();
+                purpleBombs[index].NoLongerNeeded();
             }
 
-            blistb[index].Delete();
-            blistb.RemoveAt(index);
+            purpleBombs[index].Delete();
+            purpleBombs.RemoveAt(index);
         }
     }
 
     /// <summary>
-    /// Same as RemoveCarFromList, for blistc.
+    /// Same as RemoveWhiteBomb, for orangeBombs.
     /// </summary>
-    private void RemoveCarFromListc(ref List<GTA.Object> blistc, int index)
+    private void RemoveOrangeBomb(ref List<GTA.Object> orangeBombs, int index)
     {
-        if (blistc != null && index >= 0 && index < blistc.Count)
+        if (orangeBombs != null && index >= 0 && index < orangeBombs.Count)
         {
-            if (Exists(blistc[index]))
+            if (Exists(orangeBombs[index]))
             {
-                blistc[index].NoLongerNeeded();
+                orangeBombs[index].NoLongerNeeded();
             }
 
-            blistc[index].Delete();
-            blistc.RemoveAt(index);
+            orangeBombs[index].Delete();
+            orangeBombs.RemoveAt(index);
         }
     }
 
     /// <summary>
-    /// Same as RemoveCarFromList, for mlist. It is called from the mine tick.
+    /// Same as RemoveWhiteBomb, for mlist. It is called from the mine tick.
     /// </summary>
-    private void RemoveCarFromListmine(ref List<GTA.Object> mlist, int index)
+    private void RemoveMine(ref List<GTA.Object> mlist, int index)
     {
         if (mlist != null && index >= 0 && index < mlist.Count)
         {
@@ -973,7 +973,7 @@ public class Bomb:Script
     /// <summary>
     /// Same pattern for a mine list passed by the caller.
     /// </summary>
-    private void RemoveCarFromListmineb(ref List<GTA.Object> mlistb, int index)
+    private void RemoveMineb(ref List<GTA.Object> mlistb, int index)
     {
         if (mlistb != null && index >= 0 && index < mlistb.Count)
         {
@@ -990,7 +990,7 @@ public class Bomb:Script
     /// <summary>
     /// Same pattern for a mine list passed by the caller.
     /// </summary>
-    private void RemoveCarFromListminec(ref List<GTA.Object> mlistc, int index)
+    private void RemoveMinec(ref List<GTA.Object> mlistc, int index)
     {
         if (mlistc != null && index >= 0 && index < mlistc.Count)
         {
