@@ -10,7 +10,7 @@ public class Bomb:Script
     private GTA.Object bomb;														
     private GTA.Object mine;
     private int holding = 0;
-    private int mines = 0;
+    private int holdingMine = 0;
     private SettingsFile Ini; 
     private String activeGroup = "White";
     private Boolean armed = false;
@@ -20,8 +20,8 @@ public class Bomb:Script
     private List<GTA.Object> orangeBombs = new List<GTA.Object>();
     private List<GTA.Object> mlist = new List<GTA.Object>();
 
-    private AnimationSet anims = new AnimationSet("misseddie1");
-    private AnimationSet animss = new AnimationSet("cellphone");
+    private AnimationSet throwAnims = new AnimationSet("misseddie1");
+    private AnimationSet phoneAnims = new AnimationSet("cellphone");
     private AnimationFlags animflags = (AnimationFlags.Unknown12 | AnimationFlags.Unknown11 | AnimationFlags.Unknown09);
 
     private Keys mineKey, remoteKey, explodeKey, bigExplosionKey, armKey, groupKey;
@@ -137,13 +137,13 @@ public class Bomb:Script
                 }
                 if (e.Key == mineKey)
                 {
-                    // mines works the same way as holding: 0 means a new mine is spawned and 1
-                    // means the held one is laid.
-                    if (mines == 0)
+                    // holdingMine works the same way as holding: 0 means a new mine is spawned
+                    // and 1 means the held one is laid.
+                    if (holdingMine == 0)
                     {
                         Mine_Hold();
                     }
-                    else if (mines == 1)
+                    else if (holdingMine == 1)
                     {
                         Mine_Drop();
                     }
@@ -193,9 +193,9 @@ public class Bomb:Script
     {
         if (activeGroup == "White")
         {
-        Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+        Player.Character.Animation.Play(phoneAnims, "cellphone_in", 20f, animflags);
         Wait(200);
-        Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+        Player.Character.Animation.Play(phoneAnims, "cellphone_out", 20f, animflags);		//setting anims
         Wait(200);
 
 //Start//
@@ -340,9 +340,9 @@ public class Bomb:Script
         if (activeGroup == "Purple")
         {
             // Same sequence as White, but on purpleBombs.
-            Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+            Player.Character.Animation.Play(phoneAnims, "cellphone_in", 20f, animflags);
             Wait(200);
-            Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+            Player.Character.Animation.Play(phoneAnims, "cellphone_out", 20f, animflags);		//setting anims
             Wait(200);
 
 //Start//
@@ -475,9 +475,9 @@ public class Bomb:Script
         if (activeGroup == "Orange")
         {
             // Same sequence as White, but on orangeBombs.
-            Player.Character.Animation.Play(animss, "cellphone_in", 20f, animflags);
+            Player.Character.Animation.Play(phoneAnims, "cellphone_in", 20f, animflags);
             Wait(200);
-            Player.Character.Animation.Play(animss, "cellphone_out", 20f, animflags);		//setting anims
+            Player.Character.Animation.Play(phoneAnims, "cellphone_out", 20f, animflags);		//setting anims
             Wait(200);
 
 //Start//
@@ -616,7 +616,7 @@ public class Bomb:Script
     {
         if (activeGroup == "White")
         {
-        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Player.Character.Animation.Play(phoneAnims, "cellphone_in", 8f, animflags);
         Wait(500);
 
         // Backwards because each charge is removed at idx after it goes off.
@@ -662,7 +662,7 @@ public class Bomb:Script
         if (activeGroup == "Purple")
         {
 
-        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Player.Character.Animation.Play(phoneAnims, "cellphone_in", 8f, animflags);
         Wait(500);
 
         // Same as the White branch, on purpleBombs.
@@ -705,7 +705,7 @@ public class Bomb:Script
         if (activeGroup == "Orange")
         {
 
-        Player.Character.Animation.Play(animss, "cellphone_in", 8f, animflags);
+        Player.Character.Animation.Play(phoneAnims, "cellphone_in", 8f, animflags);
         Wait(500);
 
         // Same as the White branch, on orangeBombs.
@@ -755,7 +755,7 @@ public class Bomb:Script
     {
         if (Exists(bomb))
         {
-            Player.Character.Animation.Play(anims, "throw_object", 8f, animflags);
+            Player.Character.Animation.Play(throwAnims, "throw_object", 8f, animflags);
             // The 1000 ms wait lets the throw animation play before the bomb leaves the hand.
             Wait(1000);
 
@@ -805,13 +805,13 @@ public class Bomb:Script
     private void Mine_Hold()
     {
         // Spawns the mine within 10 m, adds it to mlist straight away, then moves it to the left
-        // hand if it exists. If creation fails, mines stays 0.
+        // hand if it exists. If creation fails, holdingMine stays 0.
         mine = World.CreateObject("CJ_CASE_2", Player.Character.Position.Around(10f));
         mlist.Add(mine);
         if (Exists(mine))
         {
             mine.AttachToPed(Player.Character, Bone.PH_L_Hand, new Vector3(.25f, .02f, -.16f), new Vector3(0f, 0f, 0f));
-            mines = 1;
+            holdingMine = 1;
         }
     }
 
@@ -825,7 +825,7 @@ public class Bomb:Script
         // The mine being held is already in mlist (it is added in Mine_Hold), so while one is held
         // no mine is checked at all. This keeps the mine in the player's hand from going off on
         // the player.
-        if (mines == 0)
+        if (holdingMine == 0)
         {
             // Walk mlist backwards because a mine that goes off is removed at index i, and a
             // forward walk would skip the next entry.
@@ -883,7 +883,8 @@ public class Bomb:Script
 
 
     /// <summary>
-    /// Lays the held mine with an orange blip. Resetting mines to 0 turns the tick checks back on.
+    /// Lays the held mine with an orange blip. Resetting holdingMine to 0 turns the tick checks back
+    /// on.
     /// </summary>
     private void Mine_Drop()
     {
@@ -891,9 +892,9 @@ public class Bomb:Script
         {
             mine.Detach();
             Blip.AddBlip(mine).Color = BlipColor.Orange;
-            mines = 0;
-            // The 500 ms pause runs after mines is cleared, so laid mines are already being
-            // checked during it.
+            holdingMine = 0;
+            // The 500 ms pause runs after holdingMine is cleared, so laid mines are already
+            // being checked during it.
             Wait(500);
         }
     }
