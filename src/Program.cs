@@ -844,8 +844,8 @@ public class Bomb:Script
                         }
                         // The 3 m search is only a coarse filter. A vehicle's centre must be under
                         // 2 m from the mine to set it off.
-                        Vehicle[] nearbyVehicle = World.GetVehicles(mlist[i].Position, 3f);
-                        foreach (Vehicle c in nearbyVehicle)
+                        Vehicle[] nearbyVehicles = World.GetVehicles(mlist[i].Position, 3f);
+                        foreach (Vehicle c in nearbyVehicles)
                         {
                             if (c.Position.DistanceTo(mlist[i].Position) < 2f)
                             {
